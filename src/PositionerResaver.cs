@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class PositionerResaver : MonoBehaviour
+{
+    private void Update()
+    {
+        if (Input.GetKeyUp(KeyCode.F9))
+        {
+            // On F9 every PositionAction re-reads its input object, then a single popup confirms.
+            var f = FindObjectsOfType<PositionAction>();
+            foreach (var poa in f)
+            {
+                poa.GetInputGO();
+            }
+            GILES.pb_MonoBehaviourSingleton<PopupManager>.instance.ShowPopup("Alert", "Resaved all positioner original position to current state!");
+        }
+    }
+}
