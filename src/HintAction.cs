@@ -27,7 +27,7 @@ public class HintAction : ActionObject, ISerializable
         {
             return;
         }
-        if (MiscLogicManager.instance.mode != MiscLogicManager.Mode.idle)
+        if (MiscLogicManager.instance.mode != MiscLogicManager.CurrentMode.Training)
         {
             return;
         }

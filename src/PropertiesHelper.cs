@@ -1,4 +1,5 @@
 using GILES;
+using Interface = GILES.Interface;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

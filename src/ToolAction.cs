@@ -325,7 +325,7 @@ public class ToolAction : ActionObject, ISerializable {
         }
 
         // Highlights are shown only in play mode. The old copy is still removed beforehand.
-        if (MiscLogicManager.instance.mode != MODE.PLAY) {
+        if (MiscLogicManager.instance.mode != MiscLogicManager.CurrentMode.Training) {
             yield break;
         }
 
@@ -378,7 +378,7 @@ public class ToolAction : ActionObject, ISerializable {
             Destroy(highlightTool);
         }
 
-        if (MiscLogicManager.instance.mode != MODE.PLAY) {
+        if (MiscLogicManager.instance.mode != MiscLogicManager.CurrentMode.Training) {
             yield break;
         }
 

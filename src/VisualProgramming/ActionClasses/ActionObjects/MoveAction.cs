@@ -277,7 +277,7 @@ namespace VisualProgramming.ActionClasses.ActionObjects
         /// <returns>GameObject or null</returns>
         [CanBeNull]
         [Button]
-        private GameObject GetInputGO()
+        public GameObject GetInputGO()
         {
             try
             {
@@ -323,7 +323,7 @@ namespace VisualProgramming.ActionClasses.ActionObjects
         /// <summary>
         /// Serialization controll, to serialize additional variables. 
         /// </summary>
-        public void GetObjectData(SerializationInfo info, StreamingContext context)
+        public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             base.GetObjectData(info, context);
             // The start pose and the UI references are not saved; the start pose is recorded again

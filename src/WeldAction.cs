@@ -1,0 +1,6 @@
+/// <summary>
+/// Graph node for a welded part; hands on its object like a GameObjectAction.
+/// </summary>
+public class WeldAction : GameObjectAction
+{
+}

@@ -1,0 +1,24 @@
+// Stand-in for the course server behind NetworkManager: stores the courses it is sent and answers with them.
+using System.Collections.Generic;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace Stubs
+{
+    public class CourseServer : LocalServer
+    {
+        public readonly List<JObject> Courses = new List<JObject>();
+
+        protected override string Answer(string method, string path, string body)
+        {
+            if (path != "/courses")
+                return null;
+            if (method == "GET")
+                return JsonConvert.SerializeObject(Courses);
+            JObject course = JObject.Parse(body);
+            course["id"] = Courses.Count + 1;
+            Courses.Add(course);
+            return course.ToString(Formatting.None);
+        }
+    }
+}

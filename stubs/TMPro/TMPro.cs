@@ -1,0 +1,4 @@
+// Stand-in for TextMesh Pro: only its namespace is imported, nothing from it is used.
+namespace TMPro
+{
+}
