@@ -11,6 +11,10 @@ public class HotfixAction : ActionObject, ISerializable
     internal bool autostart;
     private bool once = true;
     private bool deactivated;
+
+    public HotfixAction()
+    {
+    }
     
     public override void Deactivate()
     {

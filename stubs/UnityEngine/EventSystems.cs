@@ -25,7 +25,17 @@ namespace UnityEngine.EventSystems
                 current = this;
         }
 
-        protected virtual void Update() { }
+        // Like Unity, only the current event system has its input module process events.
+        protected virtual void Update()
+        {
+            if (current == this)
+                GetComponent<BaseInputModule>()?.Process();
+        }
+    }
+
+    public abstract class BaseInputModule : UIBehaviour
+    {
+        public abstract void Process();
     }
 
     public class BaseEventData

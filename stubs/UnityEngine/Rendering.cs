@@ -378,9 +378,12 @@ namespace UnityEngine
     {
         public static Color color { get; set; } = Color.white;
 
-        // Gizmos are editor drawing; nothing is drawn here.
+        // Gizmos are editor drawing: the lines are kept, not drawn.
+        internal static readonly List<(Color color, Vector3 from, Vector3 to)> lines = new List<(Color, Vector3, Vector3)>();
+
         public static void DrawLine(Vector3 from, Vector3 to)
         {
+            lines.Add((color, from, to));
         }
     }
 
