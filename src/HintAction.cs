@@ -18,8 +18,8 @@ public class HintAction : ActionObject, ISerializable
     }
     
     /// <summary>
-    /// Ignored after Deactivate and whenever the logic manager is not in idle mode, so a hint only
-    /// fires while the trainee is idle.
+    /// Ignored after Deactivate and whenever the logic manager is not in Training mode, so a hint
+    /// only fires in training.
     /// </summary>
     public override void Triggered(string id)
     {

@@ -20,10 +20,6 @@ public class NetworkManager : pb_MonoBehaviourSingleton<NetworkManager>
     [Serializable]
     public class WSCourse
     {
-        public int id;
-        public string name;
-        public string description;
-        public bool isQuality;
     }
 
     public IEnumerator CreateCurse(string name, string description, Action<WSCourse> callback)

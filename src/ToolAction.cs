@@ -324,7 +324,7 @@ public class ToolAction : ActionObject, ISerializable {
             Destroy(highlightObject);
         }
 
-        // Highlights are shown only in play mode. The old copy is still removed beforehand.
+        // Highlights are shown only in Training mode. The old copy is still removed beforehand.
         if (MiscLogicManager.instance.mode != MiscLogicManager.CurrentMode.Training) {
             yield break;
         }

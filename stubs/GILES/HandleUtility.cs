@@ -7,12 +7,11 @@ namespace GILES
     public class pb_RaycastHit
     {
         public Vector3 point;
-        public Vector3 normal;
     }
 
     public static class pb_HandleUtility
     {
-        // Nearest object whose mesh the ray hits (null if none); the hit point and normal are in its local space.
+        // Nearest object whose mesh the ray hits (null if none); the hit point is in its local space.
         public static GameObject ObjectRaycast(Ray ray, IEnumerable<GameObject> objects, out pb_RaycastHit hit)
         {
             hit = null;
@@ -41,7 +40,7 @@ namespace GILES
                         continue;
                     bestDistance = t;
                     best = go;
-                    hit = new pb_RaycastHit { point = o + d * t, normal = Vector3.Cross(e1, e2).normalized };
+                    hit = new pb_RaycastHit { point = o + d * t };
                 }
             }
             return best;

@@ -6,12 +6,6 @@ namespace NaughtyAttributes
     [AttributeUsage(AttributeTargets.Method)]
     public class ButtonAttribute : Attribute
     {
-        public ButtonAttribute(string text = null)
-        {
-            Text = text;
-        }
-
-        public string Text { get; }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
@@ -19,12 +13,7 @@ namespace NaughtyAttributes
     {
         public MinMaxSliderAttribute(float minValue, float maxValue)
         {
-            MinValue = minValue;
-            MaxValue = maxValue;
         }
-
-        public float MinValue { get; }
-        public float MaxValue { get; }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

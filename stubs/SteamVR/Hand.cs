@@ -7,7 +7,6 @@ namespace Valve.VR.InteractionSystem
 {
     public enum GrabTypes
     {
-        None,
         Grip
     }
 

@@ -10,23 +10,8 @@ namespace UnityEngine
 {
     public class Object
     {
-        private static int nextId;
-        private int id;
         private string objName;
         internal bool destroyed;
-
-        public Object()
-        {
-            InitObject();
-        }
-
-        internal void InitObject()
-        {
-            if (id == 0)
-            {
-                id = ++nextId;
-            }
-        }
 
         public string name
         {
@@ -42,12 +27,6 @@ namespace UnityEngine
                     objName = value;
                 }
             }
-        }
-
-        public int GetInstanceID()
-        {
-            InitObject();
-            return id;
         }
 
         private static bool IsNull(Object o)
@@ -94,14 +73,6 @@ namespace UnityEngine
             }
         }
 
-        public static void Destroy(Object obj, float t)
-        {
-            if (obj)
-            {
-                Host.Post(() => Host.delayedDestroys.Add((Time.time + t, obj)));
-            }
-        }
-
         public static void DestroyImmediate(Object obj)
         {
             if (obj)
@@ -139,11 +110,6 @@ namespace UnityEngine
             return active.SelectMany(g => g.components).OfType<T>().Where(c => !c.destroyed).ToArray();
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Clone(original, null);
-        }
-
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             return (T)Clone(original, parent);
@@ -168,8 +134,6 @@ namespace UnityEngine
             if (source is null)
             {
                 Object copy = (Object)original.MemberwiseClone();
-                copy.id = 0;
-                copy.InitObject();
                 copy.OnCloned();
                 return copy;
             }
@@ -188,16 +152,12 @@ namespace UnityEngine
         private static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)
         {
             var go = (GameObject)source.MemberwiseClone();
-            go.id = 0;
-            go.InitObject();
             go.keepOnLoad = false;
             go.components = new List<Component>();
             map[source] = go;
             foreach (Component c in source.components)
             {
                 var cc = (Component)c.MemberwiseClone();
-                cc.id = 0;
-                cc.InitObject();
                 cc.gameObject = go;
                 cc.OnCloned();
                 go.components.Add(cc);
@@ -310,7 +270,6 @@ namespace UnityEngine
             Component c = componentType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
                 ? (Component)Activator.CreateInstance(componentType, true)
                 : (Component)RuntimeHelpers.GetUninitializedObject(componentType);
-            c.InitObject();
             c.gameObject = this;
             components.Add(c);
             if (activeInHierarchy)
@@ -467,11 +426,6 @@ namespace UnityEngine
             return gameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return gameObject.GetComponent(type);
-        }
-
         public T[] GetComponents<T>()
         {
             return gameObject.GetComponents<T>();
@@ -582,11 +536,6 @@ namespace UnityEngine
                 methods[(type, name)] = m;
             }
             return m;
-        }
-
-        internal bool Has(string name)
-        {
-            return Find(GetType(), name) != null;
         }
 
         internal void Call(string name, object arg = null)

@@ -3,15 +3,9 @@ namespace UnityEngine.EventSystems
 {
     public abstract class UIBehaviour : MonoBehaviour
     {
-        protected virtual void Awake() { }
-
         protected virtual void OnEnable() { }
 
         protected virtual void Start() { }
-
-        protected virtual void OnDisable() { }
-
-        protected virtual void OnDestroy() { }
     }
 
     public class EventSystem : UIBehaviour

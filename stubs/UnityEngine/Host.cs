@@ -12,8 +12,7 @@ namespace UnityEngine
     {
         internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static List<Object> destroyQueue = new List<Object>();
-        internal static List<(float, Object)> delayedDestroys = new List<(float, Object)>();
-        private static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        private static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
         private static readonly List<(KeyCode, bool)> pendingKeys = new List<(KeyCode, bool)>();
         private static readonly FrameContext context = new FrameContext();
         public static Vector3 mousePosition;
@@ -57,7 +56,7 @@ namespace UnityEngine
 
         internal static bool Key(KeyCode key, int kind)
         {
-            return (kind == 0 ? held : kind == 1 ? down : up).Contains(key);
+            return (kind == 0 ? held : up).Contains(key);
         }
 
         public static void Step(float dt = 1f / 60f)
@@ -68,7 +67,6 @@ namespace UnityEngine
             Time.time += dt;
             foreach ((KeyCode k, bool press) in pendingKeys)
             {
-                (press ? down : up).Add(k);
                 if (press)
                 {
                     held.Add(k);
@@ -76,6 +74,7 @@ namespace UnityEngine
                 else
                 {
                     held.Remove(k);
+                    up.Add(k);
                 }
             }
             pendingKeys.Clear();
@@ -102,15 +101,9 @@ namespace UnityEngine
             Ticks(false);
             Each(live, b => b.Call("LateUpdate"));
             Ticks(true);
-            foreach ((float t, Object o) in delayedDestroys.Where(d => d.Item1 <= Time.time).ToList())
-            {
-                delayedDestroys.Remove((t, o));
-                destroyQueue.Add(o);
-            }
             List<Object> doomed = destroyQueue.ToList();
             destroyQueue.Clear();
             doomed.ForEach(o => o.DestroyNow());
-            down.Clear();
             up.Clear();
         }
 
@@ -187,13 +180,11 @@ namespace UnityEngine
             GameObject.all.Clear();
             behaviours.Clear();
             destroyQueue.Clear();
-            delayedDestroys.Clear();
             lock (context.queue)
             {
                 context.queue.Clear();
             }
             held.Clear();
-            down.Clear();
             up.Clear();
             pendingKeys.Clear();
             Log.Clear();
@@ -220,14 +211,9 @@ namespace UnityEngine
             return Host.Key(key, 0);
         }
 
-        public static bool GetKeyDown(KeyCode key)
-        {
-            return Host.Key(key, 1);
-        }
-
         public static bool GetKeyUp(KeyCode key)
         {
-            return Host.Key(key, 2);
+            return Host.Key(key, 1);
         }
     }
 
@@ -289,7 +275,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; private set; }
-        public float progress => isDone ? 1 : 0;
 
         internal void Complete()
         {

@@ -87,11 +87,6 @@ namespace UnityEngine
             }
         }
 
-        public int GetSiblingIndex()
-        {
-            return parentTransform?.children.IndexOf(this) ?? 0;
-        }
-
         public void SetParent(Transform p)
         {
             SetParent(p, true);
@@ -130,12 +125,6 @@ namespace UnityEngine
         {
             get { return localPos; }
             set { localPos = value; }
-        }
-
-        public Quaternion localRotation
-        {
-            get { return localRot; }
-            set { localRot = value; }
         }
 
         public Vector3 localScale
