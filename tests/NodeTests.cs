@@ -384,5 +384,11 @@ public class NodeTests
         Assert.True(part.transform.position == Vector3.one);
         logic.CanUseTeleport(false);
         Assert.False(logic.canTeleport || logic.teleport[0].activeSelf);
+        logic.SetTeleportSize(new Vector3(2, 1, 2));
+        Assert.True(logic.GetTeleportSize() == new Vector3(2, 1, 2));
+        logic.SetTeleportSize();
+        Assert.Equal((logic.teleport[0], Tool.Scale), (pb_Selection.activeGameObject, pb_SelectionHandle.instance.tool));
+        UnityEngine.Object.DestroyImmediate(logic.teleport[0]);
+        Assert.True(logic.GetTeleportSize() == Vector3.zero);
     }
 }
