@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.EventSystems: the UI base behaviour, the event system (no input module) and pointer events.
+// Stand-in for Unity's UnityEngine.EventSystems: the UI base behaviour, the event system (its input module runs while it is current) and pointer events.
 namespace UnityEngine.EventSystems
 {
     public abstract class UIBehaviour : MonoBehaviour
