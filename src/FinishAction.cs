@@ -1,9 +1,10 @@
+using System.Runtime.Serialization;
 using UnityEngine;
 
 /// <summary>
 /// Last node of the graph: ends the level with the time since StartTimer and stops every node.
 /// </summary>
-public class FinishAction : ActionObject
+public class FinishAction : ActionObject, ISerializable
 {
     private float startTime;
 
@@ -24,5 +25,10 @@ public class FinishAction : ActionObject
             }
         }
         MiscLogicManager.instance.LevelEnded(elapsed);
+    }
+
+    public FinishAction(SerializationInfo info, StreamingContext context):base(info,context)
+    {
+
     }
 }

@@ -26,7 +26,11 @@ public class GazePickupHelper : MonoBehaviour
         List<GameObject> objects = new List<GameObject>();
         foreach (MeshFilter mf in FindObjectsOfType<MeshFilter>())
         {
-            objects.Add(mf.gameObject);
+            // What the camera carries (the fade overlay) is not a gaze target.
+            if (!mf.transform.IsChildOf(cam.transform))
+            {
+                objects.Add(mf.gameObject);
+            }
         }
         pb_RaycastHit hit;
         target = pb_HandleUtility.ObjectRaycast(new Ray(cam.transform.position, cam.transform.forward), objects, out hit);

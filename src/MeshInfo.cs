@@ -11,7 +11,7 @@ public class MeshInfo : MonoBehaviour
     /// </summary>
     public void SetVertex(List<int> vertexIndex, Vector3 position)
     {
-        Mesh mesh = GetComponent<MeshFilter>().sharedMesh;
+        Mesh mesh = GetComponent<MeshFilter>().mesh;
         Vector3[] vertices = mesh.vertices;
         foreach (int index in vertexIndex)
         {

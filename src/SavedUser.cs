@@ -22,6 +22,15 @@ public class SavedUser : pb_MonoBehaviourSingleton<SavedUser>
     public bool isQuality;
     public float levelStartTime;
 
+    /// <summary>
+    /// The session's user outlives scene loads.
+    /// </summary>
+    protected override void Awake()
+    {
+        base.Awake();
+        DontDestroyOnLoad(gameObject);
+    }
+
     public void LevelStarted()
     {
         levelStartTime = Time.time;

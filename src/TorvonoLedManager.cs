@@ -1,15 +1,12 @@
-using System.Collections.Generic;
 using GILES;
 using UnityEngine;
 
 /// <summary>
-/// The LED panel. Keeps the colour each LED was set to and shows it on that LED's renderer.
+/// The LED panel. Shows the colour each LED is set to on that LED's renderer.
 /// </summary>
 public class TorvonoLedManager : pb_MonoBehaviourSingleton<TorvonoLedManager>
 {
     public Renderer[] leds = new Renderer[0];
-
-    public readonly Dictionary<int, Color> ledColors = new Dictionary<int, Color>();
 
     /// <summary>
     /// A negative index lights nothing.
@@ -20,7 +17,6 @@ public class TorvonoLedManager : pb_MonoBehaviourSingleton<TorvonoLedManager>
         {
             return;
         }
-        ledColors[index] = Color.green;
         if (index < leds.Length && leds[index])
         {
             leds[index].material.color = Color.green;

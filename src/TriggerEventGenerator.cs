@@ -69,7 +69,7 @@ public class TriggerEventGenerator : MonoBehaviour
     }
 
     /// <summary>
-    /// On each box: anything but the object itself touching it counts.
+    /// On each box: only the brush (the scene object named "brush") touching it counts.
     /// </summary>
     private class Touch : MonoBehaviour
     {
@@ -77,7 +77,8 @@ public class TriggerEventGenerator : MonoBehaviour
 
         private void OnTriggerEnter(Collider other)
         {
-            if (owner && !other.transform.IsChildOf(owner.transform))
+            GameObject brush = GameObject.Find("brush");
+            if (owner && brush && other.transform.IsChildOf(brush.transform))
             {
                 owner.Touched(gameObject);
             }

@@ -24,6 +24,15 @@ public class DeviceTests
         return done();
     }
 
+    static Material[] Leds(int n)
+    {
+        var leds = new Renderer[n];
+        for (int i = 0; i < n; i++)
+            (leds[i] = new GameObject("LED" + i).AddComponent<MeshRenderer>()).sharedMaterial = new Material((Shader)null);
+        TorvonoLedManager.instance.leds = leds;
+        return leds.Select(r => r.material).ToArray();
+    }
+
     // Sounds a.wav, c.mp3, d.wav (twice), e.wav (no file); the node's output lights LED 0.
     static SoundAction Sound(string saved)
     {
@@ -63,20 +72,19 @@ public class DeviceTests
     public void SoundNodeWithToggleFiresOnceWhenItsSoundEnds()
     {
         SoundAction s = Sound(null);
-        var leds = TorvonoLedManager.instance.ledColors;
+        Material led = Leds(1)[0];
         s.GetComponentInChildren<Toggle>().isOn = true;
         s.Triggered("sound-in");
         Assert.True(s.player.isPlaying);
-        Assert.Empty(leds);
-        Assert.True(Wait(() => leds.Count > 0));
-        Assert.Equal(Color.green, leds[0]);
+        Assert.Equal(default, led.color);
+        Assert.True(Wait(() => led.color == Color.green));
         Assert.False(s.player.isPlaying);
-        leds.Clear();
+        led.color = default;
         s.PlayStopPreview();
         Assert.True(s.player.isPlaying);
         Assert.True(Wait(() => !s.player.isPlaying));
         Host.Frames(3);
-        Assert.Empty(leds);
+        Assert.Equal(default, led.color);
         s.PlayStopPreview();
         s.PlayStopPreview();
         Assert.False(s.player.isPlaying);
@@ -90,17 +98,17 @@ public class DeviceTests
         Assert.Equal(1, s.selector.value);
         Exception error = new Exception("not stopped");
         s.player.SoundStopped += (o, e) => error = ((StoppedEventArgs)e).Exception;
+        Material led = Leds(1)[0];
         s.Triggered("sound-in");
-        var leds = TorvonoLedManager.instance.ledColors;
-        Assert.Single(leds);
+        Assert.Equal(Color.green, led.color);
         Assert.True(s.player.isPlaying);
         Assert.True(Wait(() => !s.player.isPlaying));
         Assert.Null(error);
-        leds.Clear();
+        led.color = default;
         s.Deactivate();
         s.Triggered("sound-in");
         Assert.False(s.player.isPlaying);
-        Assert.Empty(leds);
+        Assert.Equal(default, led.color);
     }
 
     [Fact]
@@ -146,9 +154,10 @@ public class DeviceTests
         led.drop.options.AddRange("0123".Select(c => new Dropdown.OptionData(c + "")));
         led.drop.onValueChanged.AddListener(led.OnSelectionChanged);
         Host.Step();
+        Material[] leds = Leds(4);
         led.drop.value = 3;
         led.Triggered("led-in");
-        Assert.Equal(Color.green, TorvonoLedManager.instance.ledColors.Single(p => p.Key == 2).Value);
+        Assert.Equal(new[] { 2 }, Enumerable.Range(0, 4).Where(i => leds[i].color == Color.green));
         var info = new SerializationInfo(typeof(LedAction), new FormatterConverter());
         ((ISerializable)led).GetObjectData(info, default);
         Assert.Equal(3, new LedAction(info, default).ledIndex);
@@ -210,9 +219,9 @@ public class DeviceTests
             h.ok.onClick.Invoke();
             Assert.False(h.ok.enabled || h.cg.interactable);
             Assert.Equal("", h.coureName.text + h.courseDesc.text);
-            Assert.Equal(cookie == "true", SavedUser.instance.isQuality);
             Assert.Equal(0, Host.SceneIndex);
             Assert.True(Wait(() => Host.SceneIndex == 1));
+            Assert.Equal(cookie == "true", SavedUser.instance.isQuality);
         }
         Assert.Equal("Wing true Wing True", string.Join(" ", server.Courses.Select(c => c["name"] + " " + c["description"])));
         Assert.Equal(new[] { true, false }, server.Courses.Select(c => (bool)c["isQuality"]));

@@ -176,12 +176,12 @@ public class EditorTests
         string Chips() => string.Join(" ", cloud.Cast<Transform>().Select(t => t.name));
         var crate = Item("crate.prefab");
         crate.previewComponent.texture = new RenderTexture(8, 8, 0);
-        helper.OpenAsset(crate);
+        crate.OnPointerClick(null);
         Assert.True(helper.propertiesWindow.activeSelf && previewImage.gameObject.activeSelf);
         Assert.Equal(crate.previewComponent.texture, previewImage.texture);
         Assert.Equal("crate.prefab prefab", helper.fileName.text + " " + helper.fileType.text);
         Assert.Equal("Title metal heavy Add", Chips());
-        helper.OpenAsset(Item("bolt.prefab"));
+        Item("bolt.prefab").OnPointerClick(null);
         Host.Step();
         Assert.False(previewImage.gameObject.activeSelf);
         Assert.Equal("Title bolts Add", Chips());
@@ -253,10 +253,11 @@ public class EditorTests
             model.sharedMesh = new Mesh { vertices = new Vector3[3], triangles = new[] { 0, 1, 2 } };
             return model;
         }
-        Model(drop.paretnObject.transform);
+        MeshFilter stored = Model(drop.paretnObject.transform);
         Vector3 Drag(int vertex)
         {
-            var model = Model(null);
+            MeshFilter model = MeshFilter.Instantiate(stored, null);
+            model.name = "Cube";
             model.transform.position = new Vector3(0, 0, 5);
             manager.currentModel = model.gameObject;
             var handle = Make<VertexEditor>("Handle", model);
@@ -273,6 +274,7 @@ public class EditorTests
         Drag(1);
         manager.Cancel();
         Host.Step();
+        Assert.Equal(Vector3.zero, stored.sharedMesh.vertices[1]);
         Assert.False(manager.currentModel);
         Assert.True(canvases.mainCanvas.activeSelf);
         canvases.mainCanvas.SetActive(false);

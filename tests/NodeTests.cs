@@ -261,7 +261,15 @@ public class NodeTests
         start.gameObject.SetActive(false);
         var loaded = new GameObject("Start");
         Load<StartAction>(start);
-        Assert.Equal(move.outIDs.Keys, loaded.GetComponent<StartAction>().outIDs.Keys);
+        Assert.Equal(start.outIDs.Keys, loaded.GetComponent<StartAction>().outIDs.Keys);
+        FinishAction finish = Program.Node<FinishAction>("Finish", None, None);
+        finish.comment = "end";
+        Assert.Equal("end", Load<FinishAction>(finish).comment);
+        GameObjectAction source = Program.Node<GameObjectAction>("Source", None, None);
+        source.selectedHash = "wing";
+        WeldAction weld = Program.Node<WeldAction>("Weld", None, None);
+        weld.selectedHash = "seam";
+        Assert.Equal(("wing", "seam"), (Load<GameObjectAction>(source).selectedHash, Load<WeldAction>(weld).selectedHash));
         Assert.True(loaded.transform.localPosition == Vector3.one);
         PanoramaManager panorama = Make<PanoramaManager>("Panorama");
         panorama.SetRotation(30);

@@ -141,7 +141,8 @@ public class PlayerTests
         (gaze.hide, gaze.OnStart) = (new GameObject[0], new UnityEvent());
         int started = 0;
         gaze.OnStart.AddListener(() => started++);
-        var fade = Triangle(-1).gameObject.AddComponent<FadeOut>();
+        var fade = Triangle(0.5f).gameObject.AddComponent<FadeOut>();
+        fade.transform.SetParent(eye.transform);
         var follow = Add<FollowScript>().gameObject;
         Add<LevelEditorOnLoaded>();
         var canvas = Add<Canvas>();

@@ -196,11 +196,14 @@ public class ToolTests
         Host.Frames(3);
         Assert.Equal(3, Triggers().Length);
         Assert.Equal(3, Copies().Length);
+        var brush = new GameObject("brush", typeof(BoxCollider)).GetComponent<Collider>();
+        var hand = new GameObject("hand", typeof(BoxCollider)).GetComponent<Collider>();
         foreach (var t in Triggers())
         {
             t.SendMessage("OnTriggerEnter", target.GetComponentInChildren<Collider>());
+            t.SendMessage("OnTriggerEnter", hand);
             Assert.Equal(0, next.hits);
-            t.SendMessage("OnTriggerEnter", tool.GetComponent<Collider>());
+            t.SendMessage("OnTriggerEnter", brush);
         }
         Host.Step();
         Assert.Equal(1, next.hits);

@@ -1,6 +1,7 @@
-// Stand-in for the GILES level-editor library's UI (GILES.Interface): styles, panels, prefab browser, toolbar buttons.
+// Stand-in for the GILES level-editor library's UI (GILES.Interface): styles, panels, prefab browser and its items (a click opens the item's properties), toolbar buttons.
 using System;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace GILES.Interface
@@ -44,12 +45,18 @@ namespace GILES.Interface
         public GameObject Sounds;
     }
 
-    public class pb_PrefabBrowserItemButton : MonoBehaviour
+    public class pb_PrefabBrowserItemButton : MonoBehaviour, IPointerClickHandler
     {
         public GameObject asset;
         public bool forceRender;
         public RawImage previewComponent;
         public RawImage previewImg;
+
+        // A click opens the item's properties.
+        public void OnPointerClick(PointerEventData eventData)
+        {
+            PropertiesHelper.instance.OpenAsset(this);
+        }
     }
 
     public class pb_ToolbarButton : MonoBehaviour

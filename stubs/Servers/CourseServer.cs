@@ -1,4 +1,4 @@
-// Stand-in for the course server behind NetworkManager: stores the courses it is sent and answers with them.
+// Stand-in for the course server behind NetworkManager: stores each course it is sent and answers with it as stored.
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -13,8 +13,6 @@ namespace Stubs
         {
             if (path != "/courses")
                 return null;
-            if (method == "GET")
-                return JsonConvert.SerializeObject(Courses);
             JObject course = JObject.Parse(body);
             course["id"] = Courses.Count + 1;
             Courses.Add(course);

@@ -131,10 +131,24 @@ namespace UnityEngine
     public sealed class MeshFilter : Component
     {
         public Mesh sharedMesh { get; set; }
+
+        // Like Unity, the first use of mesh swaps the shared mesh for this filter's own copy.
+        public Mesh mesh
+        {
+            get
+            {
+                if (sharedMesh != null && sharedMesh.owner != this)
+                {
+                    sharedMesh = new Mesh { owner = this, name = sharedMesh.name + " Instance", vertices = (Vector3[])sharedMesh.vertices.Clone(), triangles = (int[])sharedMesh.triangles.Clone() };
+                }
+                return sharedMesh;
+            }
+        }
     }
 
     public sealed class Mesh : Object
     {
+        internal MeshFilter owner;
         public Vector3[] vertices { get; set; } = new Vector3[0];
         public int[] triangles { get; set; } = new int[0];
         public Bounds bounds => Enclose(vertices);
