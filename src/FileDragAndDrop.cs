@@ -58,8 +58,8 @@ public class FileDragAndDrop : MonoBehaviour
         model.SetActive(true);
 
         // The copy gets a mesh of its own, so the source model keeps its vertices.
-        MeshFilter filter = model.GetComponentInChildren<MeshFilter>();
-        Vector3[] vertices = (Vector3[])filter.sharedMesh.vertices.Clone();
+        Mesh mesh = model.GetComponentInChildren<MeshFilter>().mesh;
+        Vector3[] vertices = mesh.vertices;
         foreach (string line in edits.Split('\n'))
         {
             string[] v = line.Split(';');
@@ -68,6 +68,6 @@ public class FileDragAndDrop : MonoBehaviour
                 vertices[int.Parse(v[0])] = new Vector3(float.Parse(v[1]), float.Parse(v[2]), float.Parse(v[3]));
             }
         }
-        filter.sharedMesh = new Mesh { vertices = vertices, triangles = filter.sharedMesh.triangles };
+        mesh.vertices = vertices;
     }
 }

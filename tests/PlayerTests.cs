@@ -88,7 +88,7 @@ public class PlayerTests
         var picker = Add<TrackerHandPicker>();
         (picker.selector, picker.hudCanvas, picker.onSelected) = (new GameObject(), new GameObject(), new UnityEvent());
         picker.HandLoader = picker.gameObject.AddComponent<UnityEngine.UI.Image>();
-        picker.HandLoader.color = Color.clear;
+        picker.HandLoader.color = default;
         int selected = 0;
         picker.onSelected.AddListener(() => selected++);
         picker.SendMessage("OnTriggerEnter", picker.selector.AddComponent<BoxCollider>());

@@ -241,11 +241,6 @@ namespace UnityEngine
         public bool activeSelf => active;
         public bool activeInHierarchy => active && !destroyed && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
 
-        public bool CompareTag(string tag)
-        {
-            return this.tag == tag;
-        }
-
         public static GameObject Find(string name)
         {
             return all.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
@@ -414,11 +409,6 @@ namespace UnityEngine
         {
             get { return gameObject.tag; }
             set { gameObject.tag = value; }
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return gameObject.CompareTag(tag);
         }
 
         public T GetComponent<T>()

@@ -15,7 +15,7 @@ namespace UnityEngine
             {
                 foreach (Camera c in FindObjectsOfType<Camera>())
                 {
-                    if (c.enabled && c.CompareTag("MainCamera"))
+                    if (c.enabled && c.tag == "MainCamera")
                     {
                         return c;
                     }
@@ -139,7 +139,7 @@ namespace UnityEngine
             {
                 if (sharedMesh != null && sharedMesh.owner != this)
                 {
-                    sharedMesh = new Mesh { owner = this, name = sharedMesh.name + " Instance", vertices = (Vector3[])sharedMesh.vertices.Clone(), triangles = (int[])sharedMesh.triangles.Clone() };
+                    sharedMesh = new Mesh { owner = this, vertices = (Vector3[])sharedMesh.vertices.Clone(), triangles = sharedMesh.triangles };
                 }
                 return sharedMesh;
             }
