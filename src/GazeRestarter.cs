@@ -108,7 +108,7 @@ public class GazeRestarter : MonoBehaviour
 
     private void Update()
     {
-        if (!GazePickupHelper.instance || done)
+        if (!GazePickupHelper.instance || done || !mat)
             return;
 
         if (GazePickupHelper.instance.target != gameObject)

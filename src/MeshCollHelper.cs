@@ -30,8 +30,8 @@ public class MeshCollHelper : MonoBehaviour
         var mc = GetComponent<MeshCollider>();
         if (!mc) return;
         var size = mc.bounds.size;
-        // Scales so the smallest bounds axis becomes 1, then a quarter: a smallest extent of 2
-        // gives a factor of 0.5, then 0.125.
+        // Scales so the smallest non-zero bounds axis becomes 1, then a quarter: a smallest extent
+        // of 2 gives a factor of 0.5, then 0.125.
         transform.localScale *= 1 / V3smoll(size);
         transform.localScale *= 0.25f;
     }
@@ -70,11 +70,11 @@ public class MeshCollHelper : MonoBehaviour
     private float V3smoll(Vector3 v)
     {
         float f = Mathf.Abs(v.x);
-        if (Mathf.Abs(v.y) < f)
+        if (v.y != 0 && (f == 0 || Mathf.Abs(v.y) < f))
         {
             f = Mathf.Abs(v.y);
         }
-        if (Mathf.Abs(v.z) < f)
+        if (v.z != 0 && (f == 0 || Mathf.Abs(v.z) < f))
         {
             f = Mathf.Abs(v.z);
         }

@@ -42,7 +42,12 @@ public class NAudioPlayer : MonoBehaviour
         }
         // Previous playback objects are released before opening a new file, so repeated calls do
         // not stack outputs.
-        if (waveOut != null) waveOut.Dispose();
+        if (waveOut != null)
+        {
+            // Unsubscribed first, so the old output's stop does not tear down the new playback.
+            waveOut.PlaybackStopped -= WaveOut_PlaybackStopped;
+            waveOut.Dispose();
+        }
         if (fileReader != null) fileReader.Dispose();
         if (fs != null) fs.Dispose();
         fs = File.OpenRead(filePath);

@@ -25,7 +25,7 @@ public class ScreenshotGenerator : MonoBehaviour
         }
         // Rendering here is synchronous, so the hidden objects can be shown again right after this
         // returns.
-        TakeScreenShot(1024, 768,camera);
+        System.IO.File.WriteAllBytes("Screenshot" + screenshotCounter + ".png", TakeScreenShot(1024, 768,camera));
         foreach (var h in HideInScreenshots)
         {
             if (h.GetComponent<Canvas>())
@@ -53,6 +53,8 @@ public class ScreenshotGenerator : MonoBehaviour
         camera.targetTexture = null;
         RenderTexture.active = null;
         Destroy(rt);
-        return screenShot.EncodeToPNG();
+        byte[] png = screenShot.EncodeToPNG();
+        Destroy(screenShot);
+        return png;
     }
 }

@@ -306,7 +306,10 @@ public class ToolAction : ActionObject, ISerializable {
         }
 
         // Each frame the node checks whether the tool has reached the target pose. On success it
-        // fires once, and the done flag stops further checks.
+        // fires once, and the done flag stops further checks. Without a tool there is no pose.
+        if (!savedCustomTool) {
+            return;
+        }
         var t = savedCustomTool.transform;
         if (InGoodPos(t) && InGoodRot(t)) {
             TriggerOutput(outPuts[0].name);
@@ -342,6 +345,9 @@ public class ToolAction : ActionObject, ISerializable {
         bool inflate = false;
 
         var cachedGO = savedCustomTool;
+        if (cachedGO == null) {
+            yield break;
+        }
 
         highlightObject = Instantiate(cachedGO, targetPosition, Quaternion.Euler(targetRotation), null);
 
@@ -398,6 +404,7 @@ public class ToolAction : ActionObject, ISerializable {
         var cachedGO = savedCustomTool;
         if (cachedGO == null) {
             Debug.LogError("ShowToolHighlight tool is null!");
+            yield break;
         }
 
         // The tool copy is placed at the tool's current pose, not at the target.
@@ -526,9 +533,8 @@ public class ToolAction : ActionObject, ISerializable {
             ManipulatorArm.instance.toolEnabled = true;
         }
 
-        // Assumes TriggerCollGen has already run for grease mode. Otherwise generatedTriggers is
-        // null.
-        if (drop.value == 5) {
+        // The triggers exist only once TriggerCollGen has run for grease mode.
+        if (drop.value == 5 && generatedTriggers != null) {
             foreach (GameObject go in generatedTriggers) {
                 go.SetActive(true);
             }

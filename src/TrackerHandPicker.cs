@@ -34,11 +34,12 @@ public class TrackerHandPicker : MonoBehaviour
             return;
         }
 
+        // Once full, nothing more happens until the selector leaves, so onSelected fires once.
+        if (c.a >= 1) return;
         c.a += 0.01f;
         c.a = Mathf.Min(1, c.a);
         HandLoader.color = c;
 
-        // While the selector stays inside at full alpha, onSelected fires again on every frame.
         if (c.a >= 1)
         {
             onSelected?.Invoke();

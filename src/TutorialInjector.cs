@@ -20,10 +20,11 @@ public class TutorialInjector : MonoBehaviour
     // Start is called before the first frame update
     IEnumerator Start()
     {
-        // The load is requested again each frame until the active scene changes.
+        // The load is requested once, then this waits until the active scene changes.
+        AsyncOperation load = null;
         while (SceneManager.GetActiveScene().buildIndex == menuscene)
         {
-            SceneManager.LoadSceneAsync(loadScene);
+            load = load ?? SceneManager.LoadSceneAsync(loadScene);
             Debug.Log("workin'");
             yield return new WaitForEndOfFrame();
         }

@@ -88,6 +88,11 @@ public class DeviceTests
         s.PlayStopPreview();
         s.PlayStopPreview();
         Assert.False(s.player.isPlaying);
+        s.player.PlayAudio();
+        s.player.PlayAudio();
+        Host.Frames(2);
+        Assert.True(s.player.isPlaying);
+        s.player.StopAudio();
         Assert.DoesNotContain(Host.Log, l => l.StartsWith("Error"));
     }
 

@@ -38,6 +38,8 @@ public class EditorTests
         hierarchy.inspectorScrollPanel = panel.gameObject;
         Host.Run(0.05f);
         Assert.Equal(0, panel.childCount);
+        hierarchy.RebuildInspector();
+        Assert.True(Host.RunUntil(() => panel.childCount == 2, 0.1f));
         Host.Run(0.1f);
         Assert.Equal(new[] { "Box", "Bolt" }, panel.Cast<Transform>().Select(t => t.name));
         Transform box = panel.GetChild(0), boltRow = panel.GetChild(1), nutRow = boltRow.GetChild(1);
@@ -67,6 +69,7 @@ public class EditorTests
         Assert.Equal(0, panel.childCount);
         Host.Run(0.05f);
         Assert.Equal(2, panel.childCount);
+        Assert.True(panel.GetChild(1).GetChild(1).gameObject.activeSelf);
     }
 
     [Fact]
@@ -368,11 +371,12 @@ public class EditorTests
         other.canvas = onCanvas.canvas = canvas;
         var shot = cam.gameObject.AddComponent<ScreenshotGenerator>();
         shot.HideInScreenshots = new[] { canvas.gameObject, other.gameObject };
+        File.Delete("Screenshot0.png");
         shot.ScreenshotNow();
         Assert.Equal("canvas hidden ", onCanvas.seen + other.seen);
         Assert.True(canvas.enabled && other.gameObject.activeSelf && cam.targetTexture == null);
         var png = new Texture2D(1, 1, TextureFormat.RGB24, false);
-        png.LoadImage(ScreenshotGenerator.TakeScreenShot(1024, 768, cam));
+        png.LoadImage(File.ReadAllBytes("Screenshot0.png"));
         Assert.Equal((1024, 768), (png.width, png.height));
     }
 

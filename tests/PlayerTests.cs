@@ -95,6 +95,8 @@ public class PlayerTests
         Host.Frames(95);
         Assert.Equal(0, selected);
         Assert.True(Host.RunUntil(() => selected > 0, 0.1f) && picker.hudCanvas.activeSelf);
+        Host.Frames(2);
+        Assert.Equal(1, selected);
         picker.SendMessage("OnTriggerExit", picker.selector.GetComponent<Collider>());
         Host.Frames(30);
         Assert.Equal(0.7f, picker.HandLoader.color.a, 3);
@@ -242,9 +244,11 @@ public class PlayerTests
         go.SendMessage("OnTriggerEnter", wall);
         go.SendMessage("OnTriggerEnter", grab);
         Host.Frames(2);
+        go.SendMessage("OnTriggerExit", grab);
+        Host.Step();
         go.SendMessage("OnTriggerExit", wall);
         Host.Frames(2);
-        Assert.True(ink.painted.Count == 2 && new Vector3(0, 0, 1.5f) == ink.painted[1].position);
+        Assert.True(ink.painted.Count == 3 && new Vector3(0, 0, 1.5f) == ink.painted[1].position);
     }
 
     [Fact]

@@ -290,6 +290,9 @@ public class ToolTests
         Press(plate.GetComponent<MeshCollHelper>(), "MeshPumper");
         Host.Step();
         Assert.Equal(new[] { "plate: (0.25, 0.50, 1.00)" }, Host.Log);
+        plate.GetComponent<MeshFilter>().sharedMesh = new Mesh { vertices = new[] { Vector3.zero, new Vector3(4, 0, 8) } };
+        Press(plate.GetComponent<MeshCollHelper>(), "MeshPumper");
+        Assert.Equal(Vector3.one * 0.0625f, plate.transform.localScale);
     }
 
     [Fact]

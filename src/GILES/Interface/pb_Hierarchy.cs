@@ -55,14 +55,14 @@ namespace GILES.Interface
 	            pb_Selection.SetSelection(selectable);
             }
 
-            if (_openedObjects.Contains(panel))
+            if (_openedObjects.Contains(selectable))
             {
                 // An open row collapses only when its object is already highlighted, so clicking
                 // an open, unhighlighted row just selects it.
                 if(savedHighlights.Contains(selectable) == false)
                     return;
                 
-                _openedObjects.Remove(panel);
+                _openedObjects.Remove(selectable);
                 // The search includes inactive objects. Everything under the row is hidden except
                 // objects named "Label Field", so the row's own label stays visible.
                 foreach (var child in panel.GetComponentsInChildren<Transform>(true))
@@ -73,7 +73,7 @@ namespace GILES.Interface
             }
             else
             {
-                _openedObjects.Add(panel);
+                _openedObjects.Add(selectable);
                 // Every descendant is activated, including rows nested deeper, whatever their own
                 // open state.
                 foreach (var child in panel.GetComponentsInChildren<Transform>(true))
@@ -227,15 +227,18 @@ namespace GILES.Interface
             DisplayObjectTreeHelper(go, 0, ref count, null, false, savedHighlights);
         }
 
+        private Coroutine delayedRebuild;
+
         public void RebuildInspector()
         {
             ClearInspector();
 
             // Cancels any pending rebuild, so repeated calls produce one rebuild 0.1 s after the
             // last call.
-            StopAllCoroutines();
+            if (delayedRebuild != null)
+                StopCoroutine(delayedRebuild);
             
-            StartCoroutine(DelayedRebuild());
+            delayedRebuild = StartCoroutine(DelayedRebuild());
         }
 
         private IEnumerator DelayedRebuild()

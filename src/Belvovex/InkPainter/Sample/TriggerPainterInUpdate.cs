@@ -25,7 +25,7 @@ namespace Belvovex.InkPainter.Sample
 
         void OnTriggerExit(Collider other)
         {
-            draw = false;
+            if (other == savedCollider) draw = false;
         }
 
         void Update()

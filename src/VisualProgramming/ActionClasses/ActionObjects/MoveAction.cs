@@ -44,6 +44,8 @@ namespace VisualProgramming.ActionClasses.ActionObjects
             int USECOROUTINE = 1;
             if (USECOROUTINE == 1)
             {
+                // A move still running is dropped, so only the newest one fires the output.
+                StopAllCoroutines();
                 StartCoroutine(LerpPos());
             }
             else
