@@ -51,9 +51,9 @@ public static class Program
         move.targetRotation = new Vector3(0, 90, 0);
         FinishAction finish = Node<FinishAction>("FinishAction", new[] { "finish-in" }, new string[0]);
 
-        Controller.Instance.Connect("part-out", "move-object");
-        Controller.Instance.Connect("start-out", "move-in");
-        Controller.Instance.Connect("move-out", "finish-in");
+        Controller.Instance.connections.Add(new Connection("part-out", "move-object"));
+        Controller.Instance.connections.Add(new Connection("start-out", "move-in"));
+        Controller.Instance.connections.Add(new Connection("move-out", "finish-in"));
         return (start, part, popup);
     }
 

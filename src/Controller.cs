@@ -38,11 +38,6 @@ public class Controller : MonoBehaviour
         }
     }
 
-    public void Connect(string fromId, string toId)
-    {
-        connections.Add(new Connection(fromId, toId));
-    }
-
     /// <summary>
     /// The first connection that ends in the port id, or null.
     /// </summary>

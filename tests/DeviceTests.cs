@@ -63,7 +63,7 @@ public class DeviceTests
         toggle.onValueChanged.AddListener(s.OnToggleChanged);
         s.selectedSound = saved;
         Program.Node<LedAction>("Led", new[] { "led-in" }, new string[0]).ledIndex = 1;
-        Controller.Instance.Connect("sound-out", "led-in");
+        Controller.Instance.connections.Add(new Connection("sound-out", "led-in"));
         Host.Step();
         return s;
     }

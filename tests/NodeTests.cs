@@ -42,8 +42,8 @@ public class NodeTests
         Program.Node<GameObjectAction>(id + "Source", None, new[] { id + "-part" }).selectedHash = "part";
         T node = Program.Node<T>(id, new[] { id + "-object", id + "-in" }, new[] { id + "-out" });
         Probe probe = Program.Node<Probe>(id + "Probe", new[] { id + "-probe" }, None);
-        Controller.Instance.Connect(id + "-part", id + "-object");
-        Controller.Instance.Connect(id + "-out", id + "-probe");
+        Controller.Instance.connections.Add(new Connection(id + "-part", id + "-object"));
+        Controller.Instance.connections.Add(new Connection(id + "-out", id + "-probe"));
         return (node, probe);
     }
 
@@ -83,7 +83,7 @@ public class NodeTests
         part.transform.eulerAngles = new Vector3(0, 45, 0);
         Program.Node<ToolAction>("Tool", None, new[] { "tool-out" }).selectedHash = "part";
         MoveAction move = Program.Node<MoveAction>("Move", new[] { "move-object" }, None);
-        Controller.Instance.Connect("tool-out", "move-object");
+        Controller.Instance.connections.Add(new Connection("tool-out", "move-object"));
         move.ttmInput = Field("2,5");
         move.onTtmChanged("");
         Assert.Equal((2.5f, "2.50"), (move.timeToMove, move.ttmInput.text));
@@ -339,7 +339,7 @@ public class NodeTests
         Assert.True(part.transform.position == new Vector3(0, 1, 1));
         part.transform.SetPositionAndRotation(Vector3.zero, Quaternion.identity);
         HotfixAction hotfix = Program.Node<HotfixAction>("Hotfix", new[] { "fix-object", "fix-in" }, None);
-        Controller.Instance.Connect("pos-out", "fix-object");
+        Controller.Instance.connections.Add(new Connection("pos-out", "fix-object"));
         hotfix.Triggered("fix-object");
         Assert.True(part.transform.position == Vector3.zero);
         hotfix.Triggered("fix-in");

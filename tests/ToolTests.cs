@@ -53,7 +53,7 @@ public class ToolTests
         node.highlightMaterial = new Material((Shader)null) { name = "ghost" };
         node.highlightToolMaterial = new Material((Shader)null) { name = "tint" };
         next = Program.Node<Probe>("Probe", new[] { "probe-in" }, new string[0]);
-        Controller.Instance.Connect("tool-out", "probe-in");
+        Controller.Instance.connections.Add(new Connection("tool-out", "probe-in"));
         Host.Step();
         return node;
     }
