@@ -14,7 +14,7 @@ public class PlayerTests
 
     static object Get(object o, string field) => o.GetType().GetField(field, Any).GetValue(o);
 
-    static void Press(object o, string button) => o.GetType().GetMethod(button, Any).Invoke(o, null);
+    internal static void Press(object o, string button) => o.GetType().GetMethod(button, Any).Invoke(o, null);
 
     static T Add<T>(string name = null, Vector3 position = default) where T : Component
     {

@@ -5,6 +5,7 @@ using GILES.Interface;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static PlayerTests;
 
 public class ToolTests
 {
@@ -17,8 +18,6 @@ public class ToolTests
     GameObject tool, finishButton, handle;
     int stageClicks;
     Probe next;
-
-    static void Press(object o, string button) => o.GetType().GetMethod(button, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, null);
 
     static GameObject Child(string name, GameObject parent, params System.Type[] types)
     {
