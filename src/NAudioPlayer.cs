@@ -100,6 +100,8 @@ public class NAudioPlayer : MonoBehaviour
 
     private void OnDestroy()
     {
+        // A stop at destroy is no end of the sound, so it raises no SoundStopped.
+        if (waveOut != null) waveOut.PlaybackStopped -= WaveOut_PlaybackStopped;
         waveOut?.Stop();
         waveOut?.Dispose();
         fileReader?.Dispose();

@@ -93,6 +93,10 @@ public class DeviceTests
         Host.Frames(2);
         Assert.True(s.player.isPlaying);
         s.player.StopAudio();
+        s.Triggered("sound-in");
+        UnityEngine.Object.Destroy(s.gameObject);
+        Host.Frames(3);
+        Assert.Equal(default, led.color);
         Assert.DoesNotContain(Host.Log, l => l.StartsWith("Error"));
     }
 
