@@ -16,7 +16,7 @@ public class ToolAction : ActionObject, ISerializable {
 
     /// <summary>
     /// Enum order must match the tool dropdown's option order, because drop.value is compared
-    /// against these casts. Value 5 is the GreaseBrush entry.
+    /// against these casts.
     /// </summary>
     private enum Tool {
         Screwdriver,
@@ -517,7 +517,7 @@ public class ToolAction : ActionObject, ISerializable {
         Destroy(highlightTool);
         // The target ghost is removed here only in grease mode. Cleco mode removes it in its own
         // callback.
-        if (drop.value == 5) {
+        if (drop.value == (int)Tool.GreaseBrush) {
             Destroy(highlightObject);
         }
     }
@@ -534,7 +534,7 @@ public class ToolAction : ActionObject, ISerializable {
         }
 
         // The triggers exist only once TriggerCollGen has run for grease mode.
-        if (drop.value == 5 && generatedTriggers != null) {
+        if (drop.value == (int)Tool.GreaseBrush && generatedTriggers != null) {
             foreach (GameObject go in generatedTriggers) {
                 go.SetActive(true);
             }
@@ -571,7 +571,7 @@ public class ToolAction : ActionObject, ISerializable {
         }
         selectedGO = HashingManager.instance.GetGOFromHash(hash);
 
-        if (selectedGO && drop.value == 5) {
+        if (selectedGO && drop.value == (int)Tool.GreaseBrush) {
             StartCoroutine(TriggerCollGen());
         } else if (selectedGO && drop.value == (int)Tool.ClecoNutrunner) {
             ClecoTrigger.instance.triggerEnter.AddListener(ClecoCallback);
