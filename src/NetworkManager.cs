@@ -22,12 +22,12 @@ public class NetworkManager : pb_MonoBehaviourSingleton<NetworkManager>
     {
     }
 
-    public IEnumerator CreateCurse(string name, string description, Action<WSCourse> callback)
+    public IEnumerator CreateCourse(string name, string description, Action<WSCourse> callback)
     {
         return PostCourse(name, description, false, callback);
     }
 
-    public IEnumerator CreateQualityCurse(string name, string description, Action<WSCourse> callback)
+    public IEnumerator CreateQualityCourse(string name, string description, Action<WSCourse> callback)
     {
         return PostCourse(name, description, true, callback);
     }

@@ -26,7 +26,7 @@ public class NewCourseHelper : MonoBehaviour
         if (!string.IsNullOrEmpty(isQuality) && isQuality == "true")
         {
             SavedUser.instance.isQuality = true;
-            StartCoroutine(NetworkManager.instance.CreateQualityCurse(coureName.text, courseDesc.text, (NetworkManager.WSCourse course) =>
+            StartCoroutine(NetworkManager.instance.CreateQualityCourse(coureName.text, courseDesc.text, (NetworkManager.WSCourse course) =>
             {
                 SceneManager.LoadScene(1);
             }));
@@ -34,7 +34,7 @@ public class NewCourseHelper : MonoBehaviour
         else
         {
             SavedUser.instance.isQuality = false;
-            StartCoroutine(NetworkManager.instance.CreateCurse(coureName.text, courseDesc.text, (NetworkManager.WSCourse course) =>
+            StartCoroutine(NetworkManager.instance.CreateCourse(coureName.text, courseDesc.text, (NetworkManager.WSCourse course) =>
             {
                 SceneManager.LoadScene(1);
             }));
