@@ -35,9 +35,7 @@ public class HandCopySimple : MonoBehaviour
         {
             if (from[i])
             {
-                Vector3 euler = from[i].transform.localEulerAngles;
-
-                fromQueue[i].Enqueue(Macro.ClampAngle(new Vector3(euler.x, euler.y, euler.z)));
+                fromQueue[i].Enqueue(Macro.ClampAngle(from[i].transform.localEulerAngles));
                 // Keeps at most AvgClamp samples, so 8 averages the last 8 frames. AvgClamp must
                 // be at least 1, or the queue empties and the division gives NaN.
                 while (fromQueue[i].Count > AvgClamp)
@@ -53,9 +51,7 @@ public class HandCopySimple : MonoBehaviour
         {
             if (from[i])
             {
-                Vector3 euler = from[i].transform.localEulerAngles;
-
-                fromQueue[i].Enqueue(Macro.ClampAngle(new Vector3(euler.x, euler.y, euler.z)));
+                fromQueue[i].Enqueue(Macro.ClampAngle(from[i].transform.localEulerAngles));
                 while (fromQueue[i].Count > AvgClamp)
                     fromQueue[i].Dequeue();
             }

@@ -58,8 +58,7 @@ public class HoldPositionAction:PositionAction
             // The part is released from every hand before StartPosition moves it.
             if (t.GetComponent<ThrowableCanDisable>())
             {
-                var hands = FindObjectsOfType<HackedHand>();
-                foreach(var hand in hands)
+                foreach(var hand in FindObjectsOfType<HackedHand>())
                 {
                     hand.DetachObject(t.gameObject, true);
                 }
@@ -106,8 +105,7 @@ public class HoldPositionAction:PositionAction
             
             if (t.GetComponent<ThrowableCanDisable>())
             {
-                var hands = FindObjectsOfType<HackedHand>();
-                foreach(var hand in hands)
+                foreach(var hand in FindObjectsOfType<HackedHand>())
                 {
                     hand.DetachObject(t.gameObject, true);
                 }
@@ -153,7 +151,7 @@ public class HoldPositionAction:PositionAction
     {
         base.GetObjectData(info,context);
         // A zero hold time is saved as 2. With 0, success would come on the first frame in place.
-        if (holdTime == 0f || holdTime == 0f)
+        if (holdTime == 0f)
         {
             holdTime = 2;
         }

@@ -68,13 +68,10 @@ public class HotfixAction : ActionObject, ISerializable
     {
         try
         {
-            var l = Controller.Instance.GetConnectionsByEndPointId(GetInput());
-            foreach (Connection c in l)
+            foreach (Connection c in Controller.Instance.GetConnectionsByEndPointId(GetInput()))
             {
-                var o = Controller.Instance.GetActionByInOut(c.fromId);
-                if (o is PositionAction)
+                if (Controller.Instance.GetActionByInOut(c.fromId) is PositionAction action)
                 {
-                    var action = (PositionAction) o;
                     var go = action.GetInputGO();
                     if (go)
                     {

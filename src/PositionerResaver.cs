@@ -7,8 +7,7 @@ public class PositionerResaver : MonoBehaviour
         if (Input.GetKeyUp(KeyCode.F9))
         {
             // On F9 every PositionAction re-reads its input object, then a single popup confirms.
-            var f = FindObjectsOfType<PositionAction>();
-            foreach (var poa in f)
+            foreach (var poa in FindObjectsOfType<PositionAction>())
             {
                 poa.GetInputGO();
             }

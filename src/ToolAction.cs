@@ -98,15 +98,13 @@ public class ToolAction : ActionObject, ISerializable {
         stageManagerWindow = GameObject.Find("StageManager Window");
 
         canvas = GameObject.Find("Canvas");
-        Transform[] canvasChildren = canvas.GetComponentsInChildren<Transform>(true);
-        foreach (Transform child in canvasChildren) {
+        foreach (Transform child in canvas.GetComponentsInChildren<Transform>(true)) {
             if (child.name == "Inspector") {
                 inspector = child.gameObject;
             }
         }
 
-        Transform[] inspectorChildren = inspector.GetComponentsInChildren<Transform>(true);
-        foreach (Transform child in inspectorChildren) {
+        foreach (Transform child in inspector.GetComponentsInChildren<Transform>(true)) {
             if (child.name == "FinishToolPos_Btn") {
                 finishBtn = child.gameObject;
             }
@@ -178,8 +176,7 @@ public class ToolAction : ActionObject, ISerializable {
     }
 
     private void OnFinishBtn() {
-        List<GameObject> selection = pb_Selection.gameObjects;
-        ResetTool(selection, true);
+        ResetTool(pb_Selection.gameObjects, true);
     }
 
     /// <summary>
@@ -432,9 +429,7 @@ public class ToolAction : ActionObject, ISerializable {
     }
 
     void MatChange(GameObject go, bool tool = false) {
-        MeshRenderer[] mr = go.GetComponentsInChildren<MeshRenderer>();
-
-        foreach (MeshRenderer render in mr) {
+        foreach (MeshRenderer render in go.GetComponentsInChildren<MeshRenderer>()) {
             // Every material slot is replaced so that the whole mesh shows the highlight. The slot
             // count per renderer is kept.
             List<Material> changedMaterials = new List<Material>();
@@ -481,7 +476,6 @@ public class ToolAction : ActionObject, ISerializable {
 
         MeshCollider MC = go.AddComponent<MeshCollider>();
 
-        Vector3 cS = go.transform.localScale;
         Vector3 cP = go.transform.position;
 
         // The object is moved far away, to a random spot between 999 and 1998 on each axis, while

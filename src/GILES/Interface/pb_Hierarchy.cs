@@ -107,7 +107,7 @@ namespace GILES.Interface
                     {
                         if (!child.gameObject.GetComponent<Outline>())
                         {
-                            Outline o = (Outline) child.gameObject.AddComponent(typeof(Outline));
+                            Outline o = child.gameObject.AddComponent<Outline>();
                             o.effectColor = Color.white;
                             o.effectDistance = Vector2.one;
                         }
@@ -128,7 +128,7 @@ namespace GILES.Interface
                         {
                             if (!c.GetComponent<Outline>())
                             {
-                                Outline o = (Outline) c.gameObject.AddComponent(typeof(Outline));
+                                Outline o = c.gameObject.AddComponent<Outline>();
                                 o.effectColor = Color.white;
                                 o.effectDistance = Vector2.one;
                             }
@@ -165,7 +165,7 @@ namespace GILES.Interface
                 // Create label for object
                 var panelClone = pb_GUIUtility.CreateLabeledVerticalPanel(
 	                labelName);
-                VerticalLayoutGroup vlg = (VerticalLayoutGroup) panelClone.GetComponent(typeof(VerticalLayoutGroup));
+                VerticalLayoutGroup vlg = panelClone.GetComponent<VerticalLayoutGroup>();
                 vlg.padding = new RectOffset(8, 4, 4, 4);
                 DragAndDropCell dacell = panelClone.AddComponent<DragAndDropCell>();
                 dacell.unlimitedSource = true;
@@ -183,7 +183,7 @@ namespace GILES.Interface
                 {
                     if (!panelClone.GetComponent<Outline>())
                     {
-                        Outline o = (Outline) panelClone.AddComponent(typeof(Outline));
+                        Outline o = panelClone.AddComponent<Outline>();
                         o.effectColor = Color.white;
                         o.effectDistance = Vector2.one;
                     }
