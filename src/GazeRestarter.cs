@@ -78,16 +78,16 @@ public class GazeRestarter : MonoBehaviour
 
         FindObjectOfType<FollowScript>().gameObject.SetActive(false);
 
-        Canvas[] canvas = FindObjectsOfType<Canvas>();
-        SpriteRenderer[] sris = FindObjectsOfType<SpriteRenderer>();
+        Canvas[] canvases = FindObjectsOfType<Canvas>();
+        SpriteRenderer[] spriteRenderers = FindObjectsOfType<SpriteRenderer>();
 
         // UI is hidden only once the screen is black, so the change is not seen.
-        foreach (Canvas item in canvas)
+        foreach (Canvas item in canvases)
         {
             item.enabled = false;
         }
 
-        foreach (SpriteRenderer item in sris)
+        foreach (SpriteRenderer item in spriteRenderers)
         {
             item.enabled = false;
         }

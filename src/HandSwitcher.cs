@@ -23,26 +23,26 @@ public class HandSwitcher : MonoBehaviour
     /// </summary>
     internal void HandSwitcher_Triggered(object sender, Collider e)
     {
-        var temp = sender as TriggerRemoteEvent;
-        if (temp != null)
+        var trigger = sender as TriggerRemoteEvent;
+        if (trigger != null)
         {
-            if (temp.name == "Default")
+            if (trigger.name == "Default")
             {
                 OnDefault.Invoke();
             }
-            else if (temp.name == "Skeleton")
+            else if (trigger.name == "Skeleton")
             {
                 OnSkeleton.Invoke();
             }
-            else if (temp.name == "V1")
+            else if (trigger.name == "V1")
             {
                 OnV1.Invoke();
             }
-            else if (temp.name == "V2")
+            else if (trigger.name == "V2")
             {
                 OnV2.Invoke();
             }
-            else if (temp.name == "V3")
+            else if (trigger.name == "V3")
             {
                 OnV3.Invoke();
             }

@@ -130,9 +130,9 @@ public class HoldPositionAction:PositionAction
             holdInput.text = holdInput.text.Replace('.', nf.CurrencyDecimalSeparator[0]);
       
 
-            var parsedTolerance = System.Convert.ToSingle(holdInput.text, ci);
-            holdInput.text = parsedTolerance.ToString("F2");
-            holdTime = parsedTolerance;
+            var parsedHoldTime = System.Convert.ToSingle(holdInput.text, ci);
+            holdInput.text = parsedHoldTime.ToString("F2");
+            holdTime = parsedHoldTime;
         }
         catch (Exception)
         {

@@ -76,9 +76,9 @@ public class ManipulatorArm : MonoBehaviour
         // from there, not from its last spot.
         helper.transform.localPosition = Vector3.zero;
         helper.transform.position = Vector3.MoveTowards(helper.transform.position, pos, 0.5f);
-        Vector3 temp = helper.transform.localPosition;
+        Vector3 helperPos = helper.transform.localPosition;
         // Flattening to the parent's plane leaves LookAt only a turn about the mover's up axis.
-        helper.transform.localPosition = new Vector3(temp.x, 0, temp.z);
+        helper.transform.localPosition = new Vector3(helperPos.x, 0, helperPos.z);
         verticalMover.transform.LookAt(helper.transform, verticalMover.transform.up);
         // After LookAt, the mover turns another -90° about local y.
         verticalMover.transform.localEulerAngles += Vector3.down * 90;
@@ -129,29 +129,29 @@ public class ManipulatorArm : MonoBehaviour
     /// </summary>
     void EnforceTheLimits()
     {
-        Vector3 temp = verticalMover.transform.localPosition;
+        Vector3 verticalPos = verticalMover.transform.localPosition;
 
         // The maximum is checked first, so if min exceeds max the value ends at max.
         if (verticalMover.transform.localPosition.y > limitsV.y)
         {
-            verticalMover.transform.localPosition = new Vector3(temp.x, limitsV.y, temp.z);
+            verticalMover.transform.localPosition = new Vector3(verticalPos.x, limitsV.y, verticalPos.z);
             followObject = null;
         }
         else if (verticalMover.transform.localPosition.y < limitsV.x)
         {
-            verticalMover.transform.localPosition = new Vector3(temp.x, limitsV.x, temp.z);
+            verticalMover.transform.localPosition = new Vector3(verticalPos.x, limitsV.x, verticalPos.z);
             followObject = null;
         }
 
-        Vector3 temp2 = horizontalBar.transform.localPosition;
+        Vector3 horizontalPos = horizontalBar.transform.localPosition;
         if (horizontalBar.transform.localPosition.x > limitsH.y)
         {
-            horizontalBar.transform.localPosition = new Vector3(limitsH.y, temp2.y, temp2.z);
+            horizontalBar.transform.localPosition = new Vector3(limitsH.y, horizontalPos.y, horizontalPos.z);
             followObject = null;
         }
         else if (horizontalBar.transform.localPosition.x < limitsH.x)
         {
-            horizontalBar.transform.localPosition = new Vector3(limitsH.x, temp2.y, temp2.z);
+            horizontalBar.transform.localPosition = new Vector3(limitsH.x, horizontalPos.y, horizontalPos.z);
             followObject = null;
         }
     }

@@ -15,7 +15,7 @@ public class NeuroStatGUI : MonoBehaviour
     private bool maintained;
     private bool active;
 
-    private float trigg;
+    private float lastTriggerTime;
     private float maintainStart;
 
     public Text text;
@@ -33,7 +33,7 @@ public class NeuroStatGUI : MonoBehaviour
     public void OnTriggered()
     {
         triggered = true;
-        trigg = Time.time;
+        lastTriggerTime = Time.time;
         Debug.Log($"OnTriggered @ {Time.time}");
     }
 
@@ -69,6 +69,6 @@ public class NeuroStatGUI : MonoBehaviour
     private void Update()
     {
         // P2 shows confidence as a percentage, so 0.8734 appears as about 87.34 %.
-        text.text = $"Confidence: {conf:P2}\nLast triggered at {trigg:F1}\nMaintained: {(maintained ? (Time.time - maintainStart).ToString("F1") : "False")}\nActive: {active}";
+        text.text = $"Confidence: {conf:P2}\nLast triggered at {lastTriggerTime:F1}\nMaintained: {(maintained ? (Time.time - maintainStart).ToString("F1") : "False")}\nActive: {active}";
     }
 }

@@ -41,12 +41,12 @@ public class PropertiesHelper : pb_MonoBehaviourSingleton<PropertiesHelper>
         // Old chips must go before this asset's tags are added.
         CleanTagCloud();
 
-        TagCloud temp = preview.asset.GetComponent<TagCloud>();
-        if (temp != null)
-            temp.TryLoad();
-        if (temp != null)
+        TagCloud assetTags = preview.asset.GetComponent<TagCloud>();
+        if (assetTags != null)
+            assetTags.TryLoad();
+        if (assetTags != null)
         {
-            foreach (var item in temp.tags)
+            foreach (var item in assetTags.tags)
                 AddTag(item);
         }
     }
@@ -82,14 +82,14 @@ public class PropertiesHelper : pb_MonoBehaviourSingleton<PropertiesHelper>
             return;
         }
 
-        GameObject temp = Instantiate(tagPrefab, tagCloud.transform);
-        temp.name = tagName;
-        Text tempText = temp.GetComponentInChildren<Text>();
-        tempText.text = tagName;
-        LayoutElement le = temp.GetComponent<LayoutElement>();
+        GameObject chip = Instantiate(tagPrefab, tagCloud.transform);
+        chip.name = tagName;
+        Text chipText = chip.GetComponentInChildren<Text>();
+        chipText.text = tagName;
+        LayoutElement le = chip.GetComponent<LayoutElement>();
         le.preferredHeight = 30;
         // Width is text width + 10 + 25, so 60 px of text gives 95.
-        le.preferredWidth = GetTextWidth(tempText) + 10 + 25;
+        le.preferredWidth = GetTextWidth(chipText) + 10 + 25;
 
         // Only new tags are saved. Loaded tags pass false, so opening an asset never rewrites its
         // file.

@@ -42,10 +42,10 @@ public class StartAction : ActionObject {
     public StartAction(SerializationInfo info, StreamingContext context) : base(info, context) {
         // Deserialization attaches a new StartAction to the scene object named by "name" and
         // copies the links onto it. The fields of this instance itself are not restored here.
-        StartAction tmp = GameObject.Find((string)info.GetValue("name", typeof(string))).AddComponent<StartAction>();
-        tmp.acceptInputTypes = (List<ClassTypeReference>)info.GetValue("acceptInputTypes", typeof(List<ClassTypeReference>));
-        tmp.inIDs = (Dictionary<string, GameObject>)info.GetValue("inIDs", typeof(Dictionary<string, GameObject>));
-        tmp.outIDs = (Dictionary<string, GameObject>)info.GetValue("outIDs", typeof(Dictionary<string, GameObject>));
-        tmp.transform.localPosition = (Vector3)info.GetValue("localPos", typeof(Vector3));
+        StartAction attached = GameObject.Find((string)info.GetValue("name", typeof(string))).AddComponent<StartAction>();
+        attached.acceptInputTypes = (List<ClassTypeReference>)info.GetValue("acceptInputTypes", typeof(List<ClassTypeReference>));
+        attached.inIDs = (Dictionary<string, GameObject>)info.GetValue("inIDs", typeof(Dictionary<string, GameObject>));
+        attached.outIDs = (Dictionary<string, GameObject>)info.GetValue("outIDs", typeof(Dictionary<string, GameObject>));
+        attached.transform.localPosition = (Vector3)info.GetValue("localPos", typeof(Vector3));
     }
 }

@@ -159,9 +159,9 @@ namespace GILES.Interface
 
             if (indent != 0) 
             {
-                var usRenameController = go.GetComponent<RenameObject>();
+                var renameObject = go.GetComponent<RenameObject>();
 		        // A non-empty RenameObject.NewName takes precedence over the GameObject name.
-		        var labelName = usRenameController ? (string.IsNullOrEmpty(usRenameController.NewName)? go.name : usRenameController.NewName) : go.name;
+		        var labelName = renameObject ? (string.IsNullOrEmpty(renameObject.NewName)? go.name : renameObject.NewName) : go.name;
                 // Create label for object
                 var panelClone = pb_GUIUtility.CreateLabeledVerticalPanel(
 	                labelName);

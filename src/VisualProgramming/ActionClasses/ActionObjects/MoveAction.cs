@@ -68,14 +68,14 @@ namespace VisualProgramming.ActionClasses.ActionObjects
         /// </summary>
         private IEnumerator LerpPos()
         {
-            // Elapsed seconds; the fraction lh / timeToMove runs from 0 to just past 1, e.g. 0.5 s
+            // In seconds; the fraction elapsed / timeToMove runs from 0 to just past 1, e.g. 0.5 s
             // into a 2 s move gives 0.25.
-            float lh = 0;
+            float elapsed = 0;
             // With timeToMove at zero or below the loop is skipped, the object is not moved, and
             // the output fires at once.
-            while (lh < timeToMove)
+            while (elapsed < timeToMove)
             {
-                lh += Time.deltaTime;
+                elapsed += Time.deltaTime;
                 //execute every frame
                 yield return new WaitForEndOfFrame();
                 // Asks for the object again if it was destroyed or never found; if it is still
@@ -88,11 +88,11 @@ namespace VisualProgramming.ActionClasses.ActionObjects
 
                 // Vector3.Lerp clamps the fraction, so overshooting the duration on the last frame
                 // lands exactly on the target.
-                cachedGO.transform.localPosition = Vector3.Lerp(originalPosition, targetPosition, lh / timeToMove);
+                cachedGO.transform.localPosition = Vector3.Lerp(originalPosition, targetPosition, elapsed / timeToMove);
                 // Euler angles are blended component by component after Macro.ClampAngle, so the
                 // turn follows the angle values rather than the shortest rotation.
                 cachedGO.transform.localEulerAngles =
-                    Vector3.Lerp(Macro.ClampAngle(originalRotation), Macro.ClampAngle(targetRotation), lh / timeToMove);
+                    Vector3.Lerp(Macro.ClampAngle(originalRotation), Macro.ClampAngle(targetRotation), elapsed / timeToMove);
             }
 
             // Takes the first output in inspector order as the continuation.
